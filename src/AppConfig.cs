@@ -28,7 +28,7 @@ internal sealed class AppConfig
     /// blank, and null becomes an empty string.
     /// </summary>
     public string EffectiveApiKey =>
-        !string.IsNullOrWhiteSpace(ModelApiKey) ? ModelApiKey! : (ApiKey ?? "");
+        !string.IsNullOrWhiteSpace(ModelApiKey) ? ModelApiKey : (ApiKey ?? "");
 
     public static AppConfig Load(string repoRoot)
     {
